@@ -1,0 +1,224 @@
+using System;
+using System.IO;
+using System.Text;
+namespace CommonLib
+{
+    public abstract class SimpleLoggerBase : ISimpleLogger
+    {
+        private readonly object cs = new object();
+        private readonly LogLevel maxLogLevel;
+
+        protected SimpleLoggerBase(LogLevel maxLevel)
+        {
+            maxLogLevel = maxLevel;
+        }
+
+        private void Log(string contents, LogLevel eventType)
+        {
+            lock (cs)
+            {
+                if (eventType <= maxLogLevel)
+                    WriteEvent(contents, eventType);
+            }
+        }
+
+        public void Log(string contents)
+        {
+            Log(contents, LogLevel.Information);
+        }
+
+        public void Log(Exception contents)
+        {
+            Log(contents, LogLevel.Error);
+        }
+
+        public virtual void Log(Exception contents, LogLevel level)
+        {
+            lock (cs)
+                Log(ExceptionContents(contents), level);
+        }
+
+        private string ExceptionContents(Exception contents)
+        {
+            Exception exception = contents;
+            StringBuilder inner = new StringBuilder();
+
+            do
+            {
+                inner.AppendLine(exception.Message);
+                inner.AppendLine(exception.StackTrace);
+                inner.AppendLine("\tInnerException:");
+
+                var reflection = exception as System.Reflection.ReflectionTypeLoadException;
+
+                if (reflection != null)
+                {
+                    if (reflection.LoaderExceptions != null && reflection.LoaderExceptions.Length > 0)
+                    {
+                        inner.AppendLine("\tLoaderExceptions:");
+                        var index = 1;
+                        foreach (var loaderException in reflection.LoaderExceptions)
+                        {
+                            inner.AppendLine(string.Format("\t\tLoaderException {0} ->", index));
+                            inner.AppendLine(string.Format("\t\tSource: {0}", loaderException.Source));
+                            inner.AppendLine(ExceptionContents(loaderException));
+                            inner.AppendLine(string.Format("\t\tLoaderException {0} <-", index++));
+                        }
+                    }
+                }
+
+                exception = exception.InnerException;
+            }
+            while (exception != null);
+
+            return inner.ToString();
+        }
+
+        public void Warning(string contents)
+        {
+            Log(contents, LogLevel.Warning);
+        }
+
+        public void Error(string contents)
+        {
+            Log(contents, LogLevel.Error);
+        }
+
+        public void Information(string contents)
+        {
+            Log(contents, LogLevel.Information);
+        }
+
+        public void Debug(string contents)
+        {
+            Log(contents, LogLevel.Debug);
+        }
+
+        protected abstract void WriteEvent(string contents, LogLevel eventType);
+    }
+
+    public class TextFileLogger : SimpleLoggerBase, ISimpleFileLogger
+    {
+
+        /// <summary>
+        /// The filename of the file created
+        /// This is name used to archieve
+        /// </summary>
+        public string Filename
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Gets or sets the size in bytes above which the log file is archived.
+        /// </summary>
+        public long FileLimitSize
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Gets or sets the number of archived log files above which the oldest ones are deleted.
+        /// </summary>
+        public long FilesLimitCount
+        {
+            get; set;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the log file 
+        /// </summary>
+        public TextFileLogger(string path, LogLevel maxlevel)
+            : base(maxlevel)
+        {
+            FileLimitSize = 1048576; //1MB
+            FilesLimitCount = 10; // 10files
+            Filename = path;
+        }
+
+        /// <summary>
+        /// Starts the log. Checks the size of the file.
+        /// </summary>
+        private void StartLog(LogLevel level)
+        {
+            var writeInfo = new System.IO.FileInfo(Filename);
+
+            if (writeInfo.Directory != null && writeInfo.Exists && writeInfo.Length > FileLimitSize)
+            {
+                System.IO.File.Move(
+                    Filename,
+                    System.IO.Path.Combine(writeInfo.Directory.FullName,
+                                           string.Format("{0}{1}.log", System.IO.Path.GetFileNameWithoutExtension(Filename),
+                                                         System.DateTime.Now.ToString("ddMMyyhhmmss"))));
+
+                var files = System.IO.Directory.GetFiles(writeInfo.Directory.FullName,
+                                                         System.IO.Path.GetFileNameWithoutExtension(Filename) + "*.log");
+
+                if (files.Length > FilesLimitCount)
+                {
+                    for (var index = 0; index < files.Length; index++)
+                    {
+                        var selected = index;
+                        var secondMin = System.IO.File.GetCreationTime(files[index]);
+                        for (var second = index; second < files.Length; second++)
+                        {
+                            var smin = System.IO.File.GetCreationTime(files[second]);
+                            if (secondMin > smin)
+                            {
+                                selected = second;
+                                secondMin = smin;
+                            }
+                        }
+
+
+                        if (selected != index)
+                        {
+                            var tmp = files[index];
+                            files[index] = files[selected];
+                            files[selected] = tmp;
+                        }
+                    }
+
+                    for (var index = 0; index < files.Length / 2; index++)
+                    {
+                        System.IO.File.Delete(files[index]);
+                    }
+                }
+            }
+
+
+            System.IO.File.AppendAllText(Filename, string.Format("{0} - {1}:", System.DateTime.Now, level));
+        }
+
+        /// <summary>
+        /// Ends the log.
+        /// </summary>
+        private void EndLog()
+        {
+            WriteToLog(string.Format("\r\n-----------"));
+        }
+
+        protected override void WriteEvent(string contents, LogLevel level)
+        {
+            StartLog(level);
+            WriteToLog(contents);
+            EndLog();
+        }
+
+        /// <summary>
+        /// Writes to log.
+        /// </summary>
+        /// <param name="logRecord">The log record.</param>
+        protected void WriteToLog(string logRecord)
+        {
+            try
+            {
+                System.IO.File.AppendAllText(Filename, logRecord);
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}
