@@ -14,14 +14,14 @@ namespace CommonLib.Configuration
         #endregion
 
         #region ConfigurationSection Members
-        public virtual KeyValuePairConfigurationElement<TValue>
+        public virtual KeyValuePairConfigurationElementCollection<TValue>
                     Items
         {
             get
             {
-                // Returns null if the stored value is not of the element type, rather than
+                // Returns null if the stored value is not of the collection type, rather than
                 // throwing.
-                return this[CollectionProperty] as KeyValuePairConfigurationElement<TValue>;
+                return this[CollectionProperty] as KeyValuePairConfigurationElementCollection<TValue>;
             }
             set
             {
@@ -58,7 +58,7 @@ namespace CommonLib.Configuration
                 // wrapping collection element.
                 this.CollectionProperty =
                     new ConfigurationProperty(null /* propertyName */,
-                                              typeof(KeyValuePairConfigurationElement<TValue>),
+                                              typeof(KeyValuePairConfigurationElementCollection<TValue>),
                                               null /* defaultValue */,
                                               ConfigurationPropertyOptions.IsDefaultCollection);
                 var properties = new ConfigurationPropertyCollection();

@@ -1,6 +1,7 @@
 namespace DDay.Update.Configuration
 {
 	using System.Configuration;
+	using CommonLib.Configuration;
 	using Utilities.Configuration;
 		
     /// <summary>
@@ -16,11 +17,11 @@ namespace DDay.Update.Configuration
         /// Gets or sets the 
         /// <see cref="System.Configuration.ConfigurationProperty" />
         /// which represents the sole element of the <em>&amp;lt;kvpSettingsMap/&amp;rt;</em> configuration
-        /// element.  This represents a <see cref="KeyValuePairConfigurationElement" /> configuration element.
+        /// element.  This represents a <see cref="KeyValuePairConfigurationElementCollection" /> configuration element.
         /// </summary><value>
         /// The configuration property.
         /// </value>
-        /// <seealso cref="KeyValuePairConfigurationElement" />
+        /// <seealso cref="KeyValuePairConfigurationElementCollection" />
         /// <seealso cref="ConfigurationProperty" />
         protected ConfigurationProperty  CollectionProperty
         {
@@ -65,12 +66,12 @@ namespace DDay.Update.Configuration
         /// <exception cref="T:System.Configuration.ConfigurationErrorsException">Attempted to set the
         /// default <see cref="System.Configuration.ConfigurationProperty" /> to
         /// <paramref name="value" />.</exception>
-        /// <seealso cref="KeyValuePairConfigurationElement" />
-        public virtual KeyValuePairConfigurationElement Items
+        /// <seealso cref="KeyValuePairConfigurationElementCollection" />
+        public virtual KeyValuePairConfigurationElementCollection Items
         {
             get
             {
-                return this[CollectionProperty] as KeyValuePairConfigurationElement;
+                return this[CollectionProperty] as KeyValuePairConfigurationElementCollection;
             }
             set
             {
@@ -108,7 +109,7 @@ namespace DDay.Update.Configuration
             if (PropertyList == null)
             {
                 CollectionProperty = new ConfigurationProperty(null,
-                                       typeof(KeyValuePairConfigurationElement), null, ConfigurationPropertyOptions.IsDefaultCollection);
+                                       typeof(KeyValuePairConfigurationElementCollection), null, ConfigurationPropertyOptions.IsDefaultCollection);
                 //Create and initialize property bag
                 PropertyList = new ConfigurationPropertyCollection();
                 PropertyList.Add(CollectionProperty);
