@@ -56,7 +56,7 @@ namespace CommonLib
         public static void Log(string contents, params object[] args)
         { 
             if (instance != null)
-                instance.Warning(string.Format(contents,args));
+                instance.Log(string.Format(contents,args));
         }
 
         /// <summary>

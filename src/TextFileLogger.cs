@@ -150,10 +150,13 @@ namespace CommonLib
                     Filename,
                     System.IO.Path.Combine(writeInfo.Directory.FullName,
                                            string.Format("{0}{1}.log", System.IO.Path.GetFileNameWithoutExtension(Filename),
-                                                         System.DateTime.Now.ToString("ddMMyyhhmmss"))));
+                                                         System.DateTime.Now.ToString("ddMMyyHHmmss"))));
 
                 var files = System.IO.Directory.GetFiles(writeInfo.Directory.FullName,
                                                          System.IO.Path.GetFileNameWithoutExtension(Filename) + "*.log");
+                // Only this log's own archives, <name><ddMMyyHHmmss>.log, are counted and deleted.
+                files = System.Array.FindAll(files, file => System.Text.RegularExpressions.Regex.IsMatch(System.IO.Path.GetFileName(file),
+                    "^" + System.Text.RegularExpressions.Regex.Escape(System.IO.Path.GetFileNameWithoutExtension(Filename)) + @"\d{12}\.log$"));
 
                 if (files.Length > FilesLimitCount)
                 {

@@ -56,7 +56,7 @@ namespace CommonLib.Tests
                 call();
 
             Assert.Same(logger, ApplicationLogger.Logger);
-            Assert.Equal(new[] { "Log:a", "Warning:b1", "Exception:c", "Warning:d", "Warning:e2", "Error:f", "Error:g3",
+            Assert.Equal(new[] { "Log:a", "Log:b1", "Exception:c", "Warning:d", "Warning:e2", "Error:f", "Error:g3",
                                  "Information:h", "Information:i4", "Debug:j", "Debug:k5" }, logger.Events);
         }
 

@@ -114,11 +114,13 @@ namespace CommonLib.Tests
         [Fact]
         public void OldestHalfOfTheArchivesIsDeletedOverTheCountLimit()
         {
-            var archives = new[] { "app1.log", "app2.log", "app3.log" }.Select(name => Path.Combine(folder, name)).ToArray();
+            var archives = new[] { "app010103000000.log", "app010102000000.log", "app010101000000.log", "apple.log" }
+                .Select(name => Path.Combine(folder, name)).ToArray();
             for (var index = 0; index < archives.Length; index++)
             {
                 File.WriteAllText(archives[index], "old");
-                // app3.log is the oldest; Mono takes the earlier of the change and write times as the creation time.
+                // The later the name, the older the file, and apple.log, another log, is the oldest;
+                // Mono takes the earlier of the change and write times as the creation time.
                 File.SetCreationTime(archives[index], new DateTime(2003 - index, 1, 1));
                 File.SetLastWriteTime(archives[index], new DateTime(2003 - index, 1, 1));
             }
@@ -128,9 +130,10 @@ namespace CommonLib.Tests
             logger.Log("new");
 
             var left = Directory.GetFiles(folder).Except(new[] { path }).ToList();
-            Assert.Equal(2, left.Count);
+            Assert.Equal(3, left.Count);
             Assert.Contains(archives[0], left);
-            Assert.Equal("current", File.ReadAllText(left.Single(file => file != archives[0])));
+            Assert.Contains(archives[3], left);
+            Assert.Equal("current", File.ReadAllText(left.Single(file => file != archives[0] && file != archives[3])));
         }
 
         [Fact]
