@@ -43,11 +43,12 @@ namespace CommonLib.Tests
             logger.Error("error");
 
             Assert.True(EventLog.SourceExists(Source));
-            Assert.Equal(new[] { "debug", "information", "warning", "error" }, Entries().Select(entry => entry.Message));
+            var entries = Entries();
+            Assert.Equal(new[] { "debug", "information", "warning", "error" }, entries.Select(entry => entry.Message));
             Assert.Equal(new[] { EventLogEntryType.Information, EventLogEntryType.Information,
                                  EventLogEntryType.Warning, EventLogEntryType.Error },
-                         Entries().Select(entry => entry.EntryType).ToArray());
-            Assert.All(Entries(), entry => Assert.Equal(Source, entry.Source));
+                         entries.Select(entry => entry.EntryType).ToArray());
+            Assert.All(entries, entry => Assert.Equal(Source, entry.Source));
         }
 
         [Fact]
