@@ -6,10 +6,10 @@
 namespace CommonLib.Configuration
 {
     /// <summary>
-    /// Key/value collection for <see cref="T:System.Configuration.KeyValuePairConfigurationSection" /> configuration
+    /// Key/value collection for <see cref="T:DDay.Update.Configuration.KeyValuePairConfigurationSection" /> configuration
     /// sections.  The <see cref="T:KeyValuePairConfigurationElementCollection" /> represents an array of 
     /// <see cref="T:Utilities.Configuration.KeyValuePairConfigurationElement" /> objects, held within
-    /// <see cref="T:System.Configuration.KeyValuePairConfigurationSection" />
+    /// <see cref="T:DDay.Update.Configuration.KeyValuePairConfigurationSection" />
     /// objects.
     /// </summary>
     public class KeyValuePairConfigurationElementCollection : ConfigurationElementCollection
