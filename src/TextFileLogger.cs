@@ -199,7 +199,7 @@ namespace CommonLib
         /// </summary>
         private void EndLog()
         {
-            WriteToLog(string.Format("\r\n-----------"));
+            WriteToLog("\r\n-----------");
         }
 
         protected override void WriteEvent(string contents, LogLevel level)

@@ -45,10 +45,7 @@ namespace CommonLib.Configuration
         /// <returns>A newly created <see cref="T:Utilities.Configuration.KeyValuePairConfigurationElement" />.</returns>
         protected override ConfigurationElement CreateNewElement(string elementName)
         {
-            KeyValuePairConfigurationElement kvpce;
-            kvpce = new KeyValuePairConfigurationElement();
-            kvpce.Name = elementName;
-            return kvpce;
+            return new KeyValuePairConfigurationElement { Name = elementName };
         }
         
         /// <summary>
