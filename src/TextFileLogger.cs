@@ -41,28 +41,28 @@ namespace CommonLib
         private string ExceptionContents(Exception contents)
         {
             Exception exception = contents;
-            StringBuilder inner = new StringBuilder();
+            StringBuilder text = new StringBuilder();
 
             do
             {
-                inner.AppendLine(exception.Message);
-                inner.AppendLine(exception.StackTrace);
-                inner.AppendLine("\tInnerException:");
+                text.AppendLine(exception.Message);
+                text.AppendLine(exception.StackTrace);
+                text.AppendLine("\tInnerException:");
 
-                var reflection = exception as System.Reflection.ReflectionTypeLoadException;
+                var typeLoadException = exception as System.Reflection.ReflectionTypeLoadException;
 
-                if (reflection != null)
+                if (typeLoadException != null)
                 {
-                    if (reflection.LoaderExceptions != null && reflection.LoaderExceptions.Length > 0)
+                    if (typeLoadException.LoaderExceptions != null && typeLoadException.LoaderExceptions.Length > 0)
                     {
-                        inner.AppendLine("\tLoaderExceptions:");
+                        text.AppendLine("\tLoaderExceptions:");
                         var index = 1;
-                        foreach (var loaderException in reflection.LoaderExceptions)
+                        foreach (var loaderException in typeLoadException.LoaderExceptions)
                         {
-                            inner.AppendLine(string.Format("\t\tLoaderException {0} ->", index));
-                            inner.AppendLine(string.Format("\t\tSource: {0}", loaderException.Source));
-                            inner.AppendLine(ExceptionContents(loaderException));
-                            inner.AppendLine(string.Format("\t\tLoaderException {0} <-", index++));
+                            text.AppendLine(string.Format("\t\tLoaderException {0} ->", index));
+                            text.AppendLine(string.Format("\t\tSource: {0}", loaderException.Source));
+                            text.AppendLine(ExceptionContents(loaderException));
+                            text.AppendLine(string.Format("\t\tLoaderException {0} <-", index++));
                         }
                     }
                 }
@@ -71,7 +71,7 @@ namespace CommonLib
             }
             while (exception != null);
 
-            return inner.ToString();
+            return text.ToString();
         }
 
         public void Warning(string contents)
