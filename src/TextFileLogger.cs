@@ -142,17 +142,17 @@ namespace CommonLib
         /// </summary>
         private void StartLog(LogLevel level)
         {
-            var writeInfo = new System.IO.FileInfo(Filename);
+            var logFile = new System.IO.FileInfo(Filename);
 
-            if (writeInfo.Directory != null && writeInfo.Exists && writeInfo.Length > FileLimitSize)
+            if (logFile.Directory != null && logFile.Exists && logFile.Length > FileLimitSize)
             {
                 System.IO.File.Move(
                     Filename,
-                    System.IO.Path.Combine(writeInfo.Directory.FullName,
+                    System.IO.Path.Combine(logFile.Directory.FullName,
                                            string.Format("{0}{1}.log", System.IO.Path.GetFileNameWithoutExtension(Filename),
                                                          System.DateTime.Now.ToString("ddMMyyHHmmss"))));
 
-                var files = System.IO.Directory.GetFiles(writeInfo.Directory.FullName,
+                var files = System.IO.Directory.GetFiles(logFile.Directory.FullName,
                                                          System.IO.Path.GetFileNameWithoutExtension(Filename) + "*.log");
                 // Only this log's own archives, <name><ddMMyyHHmmss>.log, are counted and deleted.
                 files = System.Array.FindAll(files, file => System.Text.RegularExpressions.Regex.IsMatch(System.IO.Path.GetFileName(file),
@@ -163,14 +163,14 @@ namespace CommonLib
                     for (var index = 0; index < files.Length; index++)
                     {
                         var selected = index;
-                        var secondMin = System.IO.File.GetCreationTime(files[index]);
-                        for (var second = index; second < files.Length; second++)
+                        var oldestTime = System.IO.File.GetCreationTime(files[index]);
+                        for (var candidate = index; candidate < files.Length; candidate++)
                         {
-                            var smin = System.IO.File.GetCreationTime(files[second]);
-                            if (secondMin > smin)
+                            var creationTime = System.IO.File.GetCreationTime(files[candidate]);
+                            if (oldestTime > creationTime)
                             {
-                                selected = second;
-                                secondMin = smin;
+                                selected = candidate;
+                                oldestTime = creationTime;
                             }
                         }
 
