@@ -155,8 +155,9 @@ namespace CommonLib
                 var files = System.IO.Directory.GetFiles(logFile.Directory.FullName,
                                                          System.IO.Path.GetFileNameWithoutExtension(Filename) + "*.log");
                 // Only this log's own archives, <name><ddMMyyHHmmss>.log, are counted and deleted.
-                files = System.Array.FindAll(files, file => System.Text.RegularExpressions.Regex.IsMatch(System.IO.Path.GetFileName(file),
-                    "^" + System.Text.RegularExpressions.Regex.Escape(System.IO.Path.GetFileNameWithoutExtension(Filename)) + @"\d{12}\.log$"));
+                var archiveName = new System.Text.RegularExpressions.Regex(
+                    "^" + System.Text.RegularExpressions.Regex.Escape(System.IO.Path.GetFileNameWithoutExtension(Filename)) + @"\d{12}\.log$");
+                files = System.Array.FindAll(files, file => archiveName.IsMatch(System.IO.Path.GetFileName(file)));
 
                 if (files.Length > FilesLimitCount)
                 {
